@@ -1,6 +1,5 @@
 using Forms9Patch;
 using FFImageLoading;
-using FFImageLoading.Config;
 using FFImageLoading.Forms;
 using System.Net.Http;
 using Xamarin.Forms;

@@ -8,6 +8,7 @@ using global::Android.Views;
 using Com.Vpadn.Ads;
 using Android.Gms.Ads;
 
+[assembly: global::Xamarin.Forms.ExportRenderer(typeof(BannerADView), typeof(CrossApp.Droid.AdsBannerViewRender))]
 namespace CrossApp.Droid
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Android.App;
 using Android.Content;
-using Android.Net.Http;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;

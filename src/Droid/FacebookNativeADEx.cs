@@ -1,7 +1,6 @@
 using Android.Views;
 using Android.Widget;
 using FFImageLoading;
-using FFImageLoading.Views;
 using Xamarin.Facebook.Ads;
 
 namespace CrossApp.Droid

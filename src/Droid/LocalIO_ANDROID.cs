@@ -9,6 +9,7 @@ using Android.Net.Wifi;
 using Java.Util;
 using Android.Net;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CrossApp.Droid.LocalIO_ANDROID))]
 namespace CrossApp.Droid
 {
     public class LocalIO_ANDROID : LocalIO

@@ -7,13 +7,10 @@ using Android.Content.PM;
 using Android.Runtime;
 using Android.Content.Res;
 using Android.Content;
-using Android.Locations;
 using Android.Provider;
 using Android.Views;
 using Android.Widget;
-using Android.Support.V7.App;
 using Android.OS;
-using Android.Support.V4.Graphics.Drawable;
 using System.Threading.Tasks;
 using Android.App;
 
@@ -32,6 +29,19 @@ namespace CrossApp.Droid
         /// Guards against a second elapsed event starting initialisation and MainActivity twice.
         /// </summary>
         bool isInit;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            var metrics = Resources.DisplayMetrics;
+            App.DeviceWidth = App.PageWidth = App.Width = ConvertPixelsToDp(metrics.WidthPixels);
+            App.DeviceHeight = App.PageHeight = ConvertPixelsToDp(metrics.HeightPixels);
+
+            var timer = new System.Timers.Timer(500) { AutoReset = false };
+            timer.Elapsed += OnSplashElapsed;
+            timer.Start();
+        }
+
         protected override void OnStart()
         {
             base.OnStart();
