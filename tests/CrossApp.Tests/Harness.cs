@@ -60,7 +60,7 @@ namespace CrossApp.Tests
     public static class User
     {
         /// <summary>A fresh start from the app's icon, with no saved account, up to the catalogue shown.</summary>
-        public static void StartApp()
+        public static void StartApp(bool listShown = true)
         {
             var io = new LocalIO_ANDROID();
             io.FileDelete("account.json");
@@ -69,8 +69,31 @@ namespace CrossApp.Tests
             Phone.Alerts.Clear();
             Phone.ActionSheets.Clear();
             Phone.Launch(typeof(MainActivity).Assembly);
-            Assert.True(Phone.WaitUntil(() => App.root != null && Rows().Count > 0), "catalogue not shown");
+            if (listShown) Assert.True(Phone.WaitUntil(() => App.root != null && Rows().Count > 0), "catalogue not shown");
         }
+
+        /// <summary>Taps the title's cell in the catalogue, as the list shows it.</summary>
+        public static void OpenAlbum(string code) => Phone.Run(() =>
+        {
+            var list = App.root.catalogPage.mainList;
+            var cells = ((Xamarin.Forms.ITemplatedItemsView<Xamarin.Forms.Cell>)list).TemplatedItems.Cast<Xamarin.Forms.ViewCell>();
+            var album = cells.SelectMany(c => ((Xamarin.Forms.Layout<Xamarin.Forms.View>)c.View).Children.Cast<ListCellAlbum>())
+                .First(a => a.IsVisible && a.nameLabel.Text == App.albums.First(d => d.code == code).name);
+            Tap(album);
+        });
+
+        /// <summary>Opens the title and taps its episode; returns the player once it plays.</summary>
+        public static PlayerActivity Play(string code, int chapter, string source = null)
+        {
+            OpenAlbum(code);
+            Phone.Run(() => App.root.detailPage.chapters[chapter].Command.Execute(null));
+            if (source != null) Pick(source);
+            Assert.True(Phone.WaitUntil(() => Phone.Top is PlayerActivity p && Video(p).IsPlaying), "player not playing");
+            return Phone.Run(() => (PlayerActivity)Phone.Top);
+        }
+
+        public static IO.Vov.Vitamio.Widget.VideoView Video(PlayerActivity player) =>
+            player.FindViewById<IO.Vov.Vitamio.Widget.VideoView>(Resource.Id.mVideoView);
 
         public static List<ListRow> Rows() => (App.root.catalogPage.mainList.ItemsSource as IEnumerable<ListRow>)?.ToList() ?? new List<ListRow>();
 
