@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using Android.Widget;
+using CrossApp.Droid;
+using Stubs;
+using Xamarin.Forms;
+using Xunit;
+
+namespace CrossApp.Tests
+{
+    [Collection("app")]
+    public class PlayerTests
+    {
+        readonly ServerFixture server;
+        public PlayerTests(ServerFixture server) { this.server = server; }
+
+        [Fact]
+        public void AnEpisodeTapPlaysItsFirstPartWithItsHeadersAndPauseKeepsThePlace()
+        {
+            User.StartApp();
+            var player = User.Play("a001", 0, "分流1");
+            var video = User.Video(player);
+            Assert.Equal("http://127.0.0.1:1/v/a001/1/1-1.mp4", video.Uri);
+            Assert.Equal(new Dictionary<string, string> { ["headers"] = "Referer: http://127.0.0.1/\r\nUser-Agent: CrossApp\r\n" }, video.Headers);
+            Assert.Equal(Color.Purple, Phone.Run(() => App.root.detailPage.chapters[0].TextColor));
+
+            Assert.True(Phone.WaitUntil(() => video.Duration > 0));
+            Phone.Run(() =>
+            {
+                var bar = player.FindViewById<SeekBar>(Resource.Id.mediacontroller_progress);
+                bar.Progress = 500;
+                player.OnStopTrackingTouch(bar);
+            });
+            Assert.Equal(video.Duration / 2, video.CurrentPosition);
+            Phone.PressBack();
+            Assert.True(Phone.WaitUntil(() => player.IsDestroyed));
+            Assert.Equal("0*" + video.Duration / 2, App.account.playRecords["a00100"]);
+        }
+
+        [Fact]
+        public void ASavedPartResumesAndPartsMoveOnUntilTheLastEnds()
+        {
+            User.StartApp();
+            Phone.Run(() => App.account.playRecords["a00100"] = "1*5000");
+            var player = User.Play("a001", 0, "分流1");
+            var video = User.Video(player);
+            Assert.Equal("http://127.0.0.1:1/v/a001/1/1-2.mp4", video.Uri);
+            Assert.True(Phone.WaitUntil(() => video.CurrentPosition == 5000));
+
+            Phone.Run(() => player.PlayPrev());
+            Assert.Equal("http://127.0.0.1:1/v/a001/1/1-1.mp4", video.Uri);
+            Assert.True(Phone.Run(() => player.PlayNext()));
+            Assert.Equal("http://127.0.0.1:1/v/a001/1/1-2.mp4", video.Uri);
+            Assert.True(Phone.WaitUntil(() => video.Duration > 0));
+            video.Complete();
+            Assert.True(Phone.WaitUntil(() => player.IsDestroyed));
+            Assert.False(App.isPlaying);
+        }
+
+        [Fact]
+        public void AnErrorClosesThePlayerAndIsReported()
+        {
+            User.StartApp();
+            var player = User.Play("a002", 1);
+            User.Video(player).Fail(-1004, 0);
+            Assert.True(Phone.WaitUntil(() => player.IsDestroyed));
+            Assert.Contains("片源無法播放(-1004)，你可嘗試選擇其他分流", Phone.Toasts);
+            Assert.True(server.Reported("videoerror=InvalidVideo(-1004)_魔法少女繪里香 2&sourcename=分流1"));
+        }
+
+    }
+}
