@@ -1,4 +1,4 @@
-// Resource.designer.cs — generated from R.java made by aapt (see README); do not edit by hand.
+// Resource.designer.cs — generated from R.java made by aapt (src/Droid/Resources/aapt-resource.sh); do not edit by hand.
 namespace CrossApp.Droid
 {
     public partial class Resource
