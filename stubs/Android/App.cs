@@ -43,8 +43,6 @@ namespace Android.App
         public Application() { }
         public Application(IntPtr handle, Runtime.JniHandleOwnership transfer) { }
 
-        public static Context Context => Stubs.Phone.App;
-
         public virtual void OnCreate() { }
         public virtual void OnTerminate() { }
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);

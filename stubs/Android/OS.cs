@@ -55,11 +55,6 @@ namespace Android.OS
         readonly Looper looper;
         public Handler(Looper l) { looper = l; }
         public bool Post(Action action) { looper.Post(action); return true; }
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            System.Threading.Tasks.Task.Delay((int)delayMillis).ContinueWith(_ => looper.Post(action));
-            return true;
-        }
     }
 
     public static class Process

@@ -14,10 +14,7 @@ namespace Facebook
         /// <summary>The address followed by the url-encoded parameters (an IDictionary&lt;string, object&gt;) in their order.</summary>
         static Uri Build(string address, object parameters)
         {
-            var values = parameters as IDictionary<string, object>;
-            if (parameters != null && values == null)
-                throw new ArgumentException("Parameters must be an IDictionary<string, object>.", nameof(parameters));
-            var query = string.Join("&", (values ?? new Dictionary<string, object>())
+            var query = string.Join("&", ((IDictionary<string, object>)parameters)
                 .Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value?.ToString() ?? "")));
             return new Uri(address + "?" + query);
         }

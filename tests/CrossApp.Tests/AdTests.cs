@@ -33,9 +33,9 @@ namespace CrossApp.Tests
         }
 
         [Theory]
-        [InlineData("admob", 0x7f040003)]
-        [InlineData("vpon", 0x7f04000d)]
-        [InlineData("facebook", 0x7f040009)]
+        [InlineData("admob", Resource.Id.contentad_headline)]
+        [InlineData("vpon", Resource.Id.tv_title)]
+        [InlineData("facebook", Resource.Id.fb_native_ad_title)]
         public void ANativeAdFillsItsLayoutOrTellsItFailed(string sdk, int titleId)
         {
             User.StartApp();
