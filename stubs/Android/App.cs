@@ -7,6 +7,19 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 
+namespace Android
+{
+    /// <summary>Android's own resource ids.</summary>
+    public static class Resource
+    {
+        public static class Id
+        {
+            /// <summary>The activity's content root.</summary>
+            public const int Content = 0x01020002;
+        }
+    }
+}
+
 namespace Android.App
 {
     [AttributeUsage(AttributeTargets.Class)]
@@ -105,7 +118,7 @@ namespace Android.App
             content.AddView(view);
         }
 
-        public View FindViewById(int id) => content?.FindViewById(id);
+        public View FindViewById(int id) => id == Android.Resource.Id.Content ? content : content?.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
         public void SetProgress(int progress) { Progress = progress; }
     }

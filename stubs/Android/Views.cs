@@ -56,6 +56,7 @@ namespace Android.Views
 
         readonly List<View> children = new List<View>();
         public ViewGroup(Context context) : base(context) { }
+        public View GetChildAt(int index) => children[index];
         public void AddView(View child) { child.Parent = this; children.Add(child); }
         public void RemoveAllViews() { foreach (var c in children) c.Parent = null; children.Clear(); }
         public void BringChildToFront(View child) { if (children.Remove(child)) children.Add(child); }

@@ -65,5 +65,38 @@ namespace CrossApp.Tests
             Assert.Equal("text/plain", share.Type);
             Assert.Equal("http://example.com/a001", share.Extras[Intent.ExtraText]);
         }
+
+        [Fact]
+        public void DeviceFactsComeFromThePhone()
+        {
+            User.StartApp();
+            Assert.Equal(2, IO.GetConnectionType());
+            Phone.Connectivity.Networks[Android.Net.ConnectivityType.Mobile].IsConnected = true;
+            Assert.Equal(1, IO.GetConnectionType());
+            Phone.Connectivity.Networks[Android.Net.ConnectivityType.Mobile].IsConnected = false;
+            Phone.Connectivity.Networks[Android.Net.ConnectivityType.Wifi].IsConnected = false;
+            Assert.Equal(-1, IO.GetConnectionType());
+            Phone.Connectivity.Networks[Android.Net.ConnectivityType.Wifi].IsConnected = true;
+
+            Assert.Equal("Generic_phone", IO.getDeviceName());
+            Assert.Equal(Phone.AndroidId + "_02:00:00:00:00:00360640", IO.GetUniCode());
+            Phone.Intents.Clear();
+            IO.OpenWebBrowser("http://example.com/faq");
+            Assert.Equal(Intent.ActionView, Phone.Intents.Single().Action);
+            Assert.Equal("http://example.com/faq", Phone.Intents.Single().Data.ToString());
+        }
+
+        [Fact]
+        public void AWebPageShowsItsAddressAndIsBlankOnceHidden()
+        {
+            User.StartApp();
+            var page = Phone.Run(() => new WebPage());
+            Phone.Run(() => page.Showed("http://127.0.0.1:1/faq"));
+            var web = page.Children.OfType<WebView>().Single();
+            Assert.Equal("http://127.0.0.1:1/faq", ((UrlWebViewSource)web.Source).Url);
+            Phone.Run(() => page._Show(false));
+            Assert.False(page.IsVisible);
+            Assert.Equal("", ((HtmlWebViewSource)web.Source).Html);
+        }
     }
 }
