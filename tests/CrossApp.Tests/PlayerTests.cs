@@ -57,6 +57,34 @@ namespace CrossApp.Tests
         }
 
         [Fact]
+        public void TheControlsLockSlideTheVolumeAndShowBuffering()
+        {
+            User.StartApp();
+            var player = User.Play("a002", 0);
+            Android.Views.View View(int id) => player.FindViewById(id);
+
+            Phone.Run(() => View(Resource.Id.btn_lock).PerformClick());
+            Assert.True(Phone.WaitUntil(() => View(Resource.Id.btn_glock).Visibility == Android.Views.ViewStates.Visible));
+            Assert.Equal(Android.Views.ViewStates.Gone, View(Resource.Id.next_video).Visibility);
+            Phone.Run(() => View(Resource.Id.btn_glock).PerformClick());
+            Assert.True(Phone.WaitUntil(() => View(Resource.Id.next_video).Visibility == Android.Views.ViewStates.Visible));
+
+            Phone.Run(() =>
+            {
+                player.OnTouchEvent(new Android.Views.MotionEvent(Android.Views.MotionEventActions.Down, 100, 600));
+                player.OnTouchEvent(new Android.Views.MotionEvent(Android.Views.MotionEventActions.Move, 100, 472));
+            });
+            Assert.Equal(10, Phone.Audio.GetStreamVolume(Android.Media.Stream.Music));
+            Assert.Equal("音量：67%", ((TextView)View(Resource.Id.operation_footer_text)).Text);
+
+            Phone.Run(() => player.OnInfo(null, 701, 0));
+            Assert.False(User.Video(player).IsPlaying);
+            Assert.Equal("緩存中 0 KB/S 0 %", ((TextView)View(Resource.Id.tv_loading)).Text);
+            Phone.Run(() => player.OnInfo(null, 702, 0));
+            Assert.True(User.Video(player).IsPlaying);
+        }
+
+        [Fact]
         public void AnErrorClosesThePlayerAndIsReported()
         {
             User.StartApp();
