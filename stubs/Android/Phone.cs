@@ -26,7 +26,6 @@ namespace Stubs
         public static Android.Net.Wifi.WifiManager Wifi { get; } = new Android.Net.Wifi.WifiManager();
         public static Android.Net.ConnectivityManager Connectivity { get; } = new Android.Net.ConnectivityManager();
         public static Android.Media.AudioManager Audio { get; } = new Android.Media.AudioManager();
-        public static bool Killed { get; private set; }
 
         /// <summary>What tapping the app's icon does: create its [Application], then start its MainLauncher activity.</summary>
         public static void Launch(Assembly app)
@@ -78,7 +77,7 @@ namespace Stubs
         /// <summary>The back key, pressed on the activity in front.</summary>
         public static void PressBack() => Run(() => Top?.OnBackPressed());
 
-        internal static void KillApp() { Killed = true; foreach (var a in Activities.ToList()) a.Finish(); }
+        internal static void KillApp() { foreach (var a in Activities.ToList()) a.Finish(); }
 
         public static void Post(Action action) => new Handler(Looper.MainLooper).Post(action);
 

@@ -28,15 +28,12 @@ namespace Xamarin.Forms
 
     public static class Forms
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(Android.Content.Context activity, Bundle bundle)
         {
             Device.PlatformServices = new PhoneServices();
             Device.Info = new PhoneInfo();
             DependencyService.Register<PhoneResources>();
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
-            IsInitialized = true;
         }
 
         class PhoneResources : ISystemResourcesProvider
