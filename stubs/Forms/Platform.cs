@@ -2,7 +2,7 @@
 // Forms its platform services on the phone's main thread, LoadApplication shows the app's MainPage,
 // enables each element shown and gives it the renderer the app exported for its type. Alerts and action
 // sheets arrive through MessagingCenter, as on a phone, and wait in Phone.Alerts / Phone.ActionSheets
-// for whoever drives the device to answer them.
+// for whoever drives the device to answer them; a picker asked to take focus shows its list in Phone.Pickers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -145,6 +145,11 @@ namespace Xamarin.Forms.Platform.Android
             if (element is VisualElement visual)
             {
                 visual.IsPlatformEnabled = true;
+                if (visual is Picker picker)
+                {
+                    picker.FocusChangeRequested -= Stubs.Phone.OpenPicker;
+                    picker.FocusChangeRequested += Stubs.Phone.OpenPicker;
+                }
                 var type = Registrar.Registered.GetHandlerTypeForObject(visual);
                 if (visual is View view && type != null && typeof(ViewRenderer).IsAssignableFrom(type) && GetRenderer(visual) == null)
                 {
@@ -174,7 +179,18 @@ namespace Stubs
     {
         public static List<AlertArguments> Alerts { get; } = new List<AlertArguments>();
         public static List<ActionSheetArguments> ActionSheets { get; } = new List<ActionSheetArguments>();
+        public static List<Picker> Pickers { get; } = new List<Picker>();
         static bool listening;
+
+        /// <summary>Answers a picker's focus request as the platform does: its list opens for the user to choose.</summary>
+        internal static void OpenPicker(object sender, VisualElement.FocusRequestArgs e)
+        {
+            if (!e.Focus) return;
+            var picker = (Picker)sender;
+            Console.WriteLine("[PICKER] " + picker.Title + ": " + string.Join(" | ", picker.Items));
+            Pickers.Add(picker);
+            e.Result = true;
+        }
 
         internal static void Listen()
         {

@@ -47,7 +47,8 @@ namespace CrossApp.Tests
             User.StartApp();
             User.Tap(Header.Children[0]);
             User.Pick("依分類風格排序");
-            Phone.Run(() => ((Picker)Header.Children[1]).SelectedItem = "冒險");
+            Assert.True(Phone.WaitUntil(() => Phone.Pickers.Count == 1), "no picker");
+            Phone.Run(() => Phone.Pickers[0].SelectedItem = "冒險");
             Assert.True(Phone.WaitUntil(() => App.root.catalogPage.refreshBtn.Text == "fa-times"));
             Assert.Equal("<冒險>排序", Label);
             Assert.Equal(new[] { "a004", "a001", "a005" }, User.Titles());

@@ -68,6 +68,7 @@ namespace CrossApp.Tests
             App.root = null;
             Phone.Alerts.Clear();
             Phone.ActionSheets.Clear();
+            Phone.Pickers.Clear();
             Phone.Launch(typeof(MainActivity).Assembly);
             if (listShown) Assert.True(Phone.WaitUntil(() => App.root != null && Rows().Count > 0), "catalogue not shown");
         }
