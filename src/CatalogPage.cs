@@ -251,11 +251,11 @@ namespace CrossApp
                 }
                 try
                 {
-                    // The full list is fetched only when the cache is empty; every sort except
-                    // "name" reorders or filters the cached list locally.
+                    // The full list is fetched only when the cache is empty, also for a name search
+                    // or genre filter; every sort except "name" reorders or filters it locally.
                     if (App.albums == null)
                     {
-                        App.albums = await WebIO.shared.getList(index, args);
+                        App.albums = await WebIO.shared.getList(index == "name" || index == "type" ? "default" : index, null);
                         if (App.albums == null)
                         {
                             App.root.DisplayAlert("通知", "影片來源不穩定或者可能已經下架，無法使用緩存。", "OK");

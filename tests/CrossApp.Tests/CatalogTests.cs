@@ -101,8 +101,16 @@ namespace CrossApp.Tests
             }
             finally { Config.ServerUrl = server; }
 
+            // A search after the failed load keeps the whole catalogue for the sorts that follow.
+            Search("魔法");
+            Assert.Equal("搜索結果： 2", User.Alert().Message);
+            User.Tap(Header.Children[0]);
+            User.Pick("依更新時間排序");
+            Assert.True(Phone.WaitUntil(() => App.root.catalogPage.rankLabel.Text == "依更新時間排序"));
+            Assert.Equal(ByUpdateTime, User.Titles());
+
             Phone.Run(() => App.root.catalogPage.refreshBtn.Command.Execute(null));
-            Assert.True(Phone.WaitUntil(() => User.Rows().Count > 0));
+            Assert.True(Phone.WaitUntil(() => App.root.catalogPage.rankLabel.Text == "依播放次數排序"));
             Assert.Equal(ByPlayCount, User.Titles());
         }
 
