@@ -28,6 +28,7 @@ namespace CrossApp.Droid
                     // The constructor has already inflated the view and started the first load.
                     base.SetNativeControl(_context.nativeAdView);
                     _element.BindingContext = _context;
+                    _context.ReloadDelegate += () => { if (Control != _context.nativeAdView) SetNativeControl(_context.nativeAdView); };
                 }
                 else if (_element.sdk.IndexOf("admob") >= 0)
                 {
@@ -42,6 +43,7 @@ namespace CrossApp.Droid
                     _context.BindingContext = _element;
                     base.SetNativeControl(_context.nativeAdView);
                     _element.BindingContext = _context;
+                    _context.ReloadDelegate += () => { if (Control != _context.nativeAdView) SetNativeControl(_context.nativeAdView); };
                 }
             }
 

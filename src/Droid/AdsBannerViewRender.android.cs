@@ -29,21 +29,25 @@ namespace CrossApp.Droid
                 if (_element.sdk.IndexOf("admob") >= 0)
                 {
                     var _context = new AdmobEx(MainActivity.MainContext, _element.id);
-                    // The wrapper has already run Init in its constructor, so ad is set here.
+                    // The wrapper has already run Init in its constructor, so ad is set here; a
+                    // reload after a release makes a new ad, which then replaces the old control.
                     base.SetNativeControl(_context.ad);
                     _element.BindingContext = _context;
+                    _context.ReloadDelegate += () => { if (Control != _context.ad) SetNativeControl(_context.ad); };
                 }
                 else if (_element.sdk.IndexOf("vpon") >= 0)
                 {
                     var _context = new VponEx(MainActivity.MainContext, _element.id);
                     base.SetNativeControl(_context.ad);
                     _element.BindingContext = _context;
+                    _context.ReloadDelegate += () => { if (Control != _context.ad) SetNativeControl(_context.ad); };
                 }
                 else if (_element.sdk.IndexOf("facebook") >= 0)
                 {
                     var _context = new FacebookEx(MainActivity.MainContext, _element.id);
                     base.SetNativeControl(_context.ad);
                     _element.BindingContext = _context;
+                    _context.ReloadDelegate += () => { if (Control != _context.ad) SetNativeControl(_context.ad); };
                 }
             }
 

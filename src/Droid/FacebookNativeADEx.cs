@@ -42,8 +42,7 @@ namespace CrossApp.Droid
         public void Init()
         {
             LayoutInflater _inflater = (LayoutInflater)context.GetSystemService("layout_inflater");
-            // Each Init replaces nativeAdView, so a control the renderer already took keeps the
-            // old view.
+            // Each Init replaces nativeAdView; the renderer takes the new one on reload.
             nativeAdView = _inflater.Inflate(Resource.Layout.NativeFB, null, false);
             ad = new NativeAd(context, id);
             // The loaded handler acv is defined in another part of this partial class.

@@ -67,7 +67,7 @@ namespace CrossApp.Droid
             {
                 System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();
                 string hashsingkey = GetMd5Hash(md5, sign);
-                var realm = Realms.Realm.GetInstance();
+                using var realm = Realms.Realm.GetInstance();
                 if (realm != null)
                 {
                     var obj = realm.Find<FileCache>(hashsingkey);
@@ -112,7 +112,7 @@ namespace CrossApp.Droid
                     expireSec = Tool.GetTimeNow() + expireSec;
                 }
 
-                var realm = Realms.Realm.GetInstance();
+                using var realm = Realms.Realm.GetInstance();
                 if (realm != null)
                 {
                     var obj = realm.Find<FileCache>(_hash);
@@ -319,8 +319,8 @@ namespace CrossApp.Droid
             try
             {
                 ConnectivityManager connMgr = (ConnectivityManager)(MainActivity.MainContext as Context).GetSystemService(Context.ConnectivityService);
-                bool isMobile = connMgr.GetNetworkInfo(ConnectivityType.Mobile).IsConnected;
-                bool isWiFi = connMgr.GetNetworkInfo(ConnectivityType.Wifi).IsConnected;
+                bool isMobile = connMgr.GetNetworkInfo(ConnectivityType.Mobile)?.IsConnected == true;
+                bool isWiFi = connMgr.GetNetworkInfo(ConnectivityType.Wifi)?.IsConnected == true;
 
                 if (!isMobile && !isWiFi)
                 {

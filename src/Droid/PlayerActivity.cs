@@ -32,6 +32,11 @@ namespace CrossApp.Droid
         /// </summary>
         static int mVolume = -1;
         bool isRunning = true;
+        /// <summary>
+        /// True from a timer's start until the tick that ends it, so OnResume starts one only if
+        /// none runs.
+        /// </summary>
+        bool isTimerOn = false;
         string playUrl = "";
         /// <summary>
         /// The starting layout mode, cycled by the size button.
@@ -232,9 +237,10 @@ namespace CrossApp.Droid
             startPlayer(playUrl);
 
 			// The timer keeps firing once a second for as long as UpdateCallBack returns
-			// isRunning; OnPause sets it false, which ends the timer, and OnResume does not start
-			// a new one.
-			Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), UpdateCallBack);
+			// isRunning; OnPause sets it false, which ends the timer, and OnResume starts a new one
+			// once it has ended.
+			isTimerOn = true;
+			Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () => isTimerOn = UpdateCallBack());
 
 			this.Window.AddFlags(WindowManagerFlags.KeepScreenOn);
 
@@ -379,16 +385,11 @@ namespace CrossApp.Droid
                         }
                     }
 
-                    // While the screen is locked the source is still set but not started; OnResume
-                    // or the end of buffering starts it later.
-                    if (!isLock)
-                    {
-                        mmVideoView.Start();
-                        // Refreshes the time labels and bar right away instead of waiting for the
-                        // next one-second tick.
-                        UpdateCallBack();
-                        playBtn.SetImageResource(Resource.Drawable.btn_pause);
-                    }
+                    mmVideoView.Start();
+                    // Refreshes the time labels and bar right away instead of waiting for the
+                    // next one-second tick.
+                    UpdateCallBack();
+                    playBtn.SetImageResource(Resource.Drawable.btn_pause);
                 }
             }
             catch (Exception exc)
@@ -423,6 +424,11 @@ namespace CrossApp.Droid
         protected override void OnResume()
         {
             isRunning = true;
+            if (!isTimerOn && playUrl != "")
+            {
+                isTimerOn = true;
+                Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () => isTimerOn = UpdateCallBack());
+            }
             base.OnResume();
             if (mmVideoView != null)
                 if (!mmVideoView.IsPlaying)
@@ -438,6 +444,9 @@ namespace CrossApp.Droid
                             var ll = str.Split(new char[] { '*' });
                             App.playerPartNow = Convert.ToInt32(ll[0]);
                             oldPosition = Convert.ToInt32(ll[1]);
+                            // The same fallback to the first part as in OnCreate.
+                            if (App.playerVideo != null && App.playerPartNow >= App.playerVideo.files.Count)
+                                App.playerPartNow = 0;
                         }
                     }
                     startPlayer();
@@ -464,6 +473,7 @@ namespace CrossApp.Droid
                     {
                         Toast.MakeText(this, "播放上一節", ToastLength.Short).Show();
                         App.playerPartNow--;
+                        oldPosition = 0;
                         startPlayer(App.playerVideo.files[App.playerPartNow].furl);
                     }
 		}
@@ -491,6 +501,7 @@ namespace CrossApp.Droid
 						{
 							Toast.MakeText(this, "播放下一節", ToastLength.Short).Show();
 							App.playerPartNow++;
+							oldPosition = 0;
 							startPlayer(App.playerVideo.files[App.playerPartNow].furl);
 							return true;
 						}

@@ -74,6 +74,12 @@ namespace Stubs
         static void Resume(Activity a) { a.resumed = true; a.PerformResume(); Tell(c => c.OnActivityResumed(a)); }
         static void Tell(Action<Application.IActivityLifecycleCallbacks> call) { if (App != null) foreach (var c in App.callbacks.ToList()) call(c); }
 
+        /// <summary>The home key: the activity in front is paused and stopped.</summary>
+        public static void Leave() => Run(() => { var a = Top; Pause(a); a.PerformStop(); Tell(c => c.OnActivityStopped(a)); });
+
+        /// <summary>The app's icon again: the activity in front is started and resumed.</summary>
+        public static void Return() => Run(() => { var a = Top; a.PerformStart(); Tell(c => c.OnActivityStarted(a)); Resume(a); });
+
         /// <summary>The back key, pressed on the activity in front.</summary>
         public static void PressBack() => Run(() => Top?.OnBackPressed());
 

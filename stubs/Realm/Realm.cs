@@ -26,7 +26,7 @@ namespace Realms
         public void Dispose() { }
     }
 
-    public sealed class Realm
+    public sealed class Realm : IDisposable
     {
         static readonly Realm instance = new Realm();
         readonly Dictionary<(Type, object), RealmObject> objects = new Dictionary<(Type, object), RealmObject>();
@@ -34,6 +34,9 @@ namespace Realms
         Realm() { }
 
         public static Realm GetInstance() => instance;
+
+        /// <summary>Closes this instance; the store stays, as a Realm file does.</summary>
+        public void Dispose() { }
 
         public T Find<T>(string primaryKey) where T : RealmObject
         {

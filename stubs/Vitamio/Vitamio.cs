@@ -1,7 +1,8 @@
 // Stand-in for Vitamio (the IO.Vov.Vitamio player binding): a VideoView that decodes nothing. It records
 // the source it is given (Uri or Path, and the request headers), reports it prepared on the main thread
-// with a fixed length, and keeps play/pause and the position set by SeekTo. Complete() and Fail() are the
-// stand-in's own: whoever drives the device uses them to end or break playback.
+// with a fixed length, plays once it is both started and prepared, and keeps the position set by SeekTo.
+// Complete() and Fail() are the stand-in's own: whoever drives the device uses them to end or break
+// playback.
 using System.Collections.Generic;
 using Android.Content;
 
@@ -54,7 +55,9 @@ namespace IO.Vov.Vitamio.Widget
         /// <summary>The headers given with the source, else null.</summary>
         public IDictionary<string, string> Headers { get; private set; }
 
-        public bool IsPlaying { get; private set; }
+        bool started;
+        /// <summary>Started and prepared, as on a device: a source that is still preparing is not playing.</summary>
+        public bool IsPlaying => started && player.Duration > 0;
         public long CurrentPosition => player.CurrentPosition;
         public long Duration => player.Duration;
         /// <summary>Nothing is fetched, so nothing is buffered.</summary>
@@ -88,8 +91,8 @@ namespace IO.Vov.Vitamio.Widget
             });
         }
 
-        public void Start() { IsPlaying = true; }
-        public void Pause() { IsPlaying = false; }
+        public void Start() { started = true; }
+        public void Pause() { started = false; }
 
         public void SeekTo(long msec)
         {
@@ -101,7 +104,7 @@ namespace IO.Vov.Vitamio.Widget
         /// <summary>Releases the source: nothing more is reported for it.</summary>
         public void StopPlayback()
         {
-            IsPlaying = false;
+            started = false;
             source++;
             player.CurrentPosition = 0;
             player.Duration = 0;
@@ -115,7 +118,7 @@ namespace IO.Vov.Vitamio.Widget
         public void Complete() => Stubs.Phone.Run(() =>
         {
             player.CurrentPosition = player.Duration;
-            IsPlaying = false;
+            started = false;
             completionListener?.OnCompletion(player);
         });
 
@@ -123,7 +126,7 @@ namespace IO.Vov.Vitamio.Widget
         /// listener is told, on the main thread.</summary>
         public void Fail(int what, int extra) => Stubs.Phone.Run(() =>
         {
-            IsPlaying = false;
+            started = false;
             errorListener?.OnError(player, what, extra);
         });
 

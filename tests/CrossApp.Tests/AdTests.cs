@@ -30,6 +30,10 @@ namespace CrossApp.Tests
             Assert.IsType<VponEx>(ad.BindingContext);
             Assert.Equal(320, ad.WidthRequest);
             Assert.Equal(50, ad.HeightRequest);
+
+            // Released and loaded again, the banner shows its new ad.
+            Phone.Run(() => { App.config.adBannerGroup[1].Release(); App.config.adBannerGroup[1].Reload(); });
+            Assert.Same(((VponEx)ad.BindingContext).ad, Platform.GetRenderer(ad).Control);
         }
 
         [Theory]
@@ -53,6 +57,10 @@ namespace CrossApp.Tests
             Assert.True(Phone.WaitUntil(() => loaded && failed));
             var title = Phone.Run(() => ((TextView)Platform.GetRenderer(ad).Control.FindViewById(titleId)).Text);
             Assert.Contains("Sponsored title", title);
+
+            // Released and loaded again, it shows the view its new ad fills.
+            Phone.Run(() => { var wrapper = (INativeADView)ad.BindingContext; wrapper.ReleaseDelegate(); wrapper.ReloadDelegate(); });
+            Assert.Same((object)((dynamic)ad.BindingContext).nativeAdView, Platform.GetRenderer(ad).Control);
         }
 
         [Fact]

@@ -17,6 +17,8 @@ namespace CrossApp.Tests
         public void AnEpisodeTapPlaysItsFirstPartWithItsHeadersAndPauseKeepsThePlace()
         {
             User.StartApp();
+            // A saved part past the source's list starts, and is saved as, the first part.
+            Phone.Run(() => App.account.playRecords["a00100"] = "2*0");
             var player = User.Play("a001", 0, "分流1");
             var video = User.Video(player);
             Assert.Equal("http://127.0.0.1:1/v/a001/1/1-1.mp4", video.Uri);
@@ -48,9 +50,15 @@ namespace CrossApp.Tests
 
             Phone.Run(() => player.PlayPrev());
             Assert.Equal("http://127.0.0.1:1/v/a001/1/1-1.mp4", video.Uri);
+            Assert.True(Phone.WaitUntil(() => video.Duration > 0));
+            // Left and come back to at 3 s, the next part still starts from its beginning.
+            Phone.Run(() => video.SeekTo(3000));
+            Phone.Leave();
+            Phone.Return();
             Assert.True(Phone.Run(() => player.PlayNext()));
             Assert.Equal("http://127.0.0.1:1/v/a001/1/1-2.mp4", video.Uri);
             Assert.True(Phone.WaitUntil(() => video.Duration > 0));
+            Assert.Equal(0, video.CurrentPosition);
             video.Complete();
             Assert.True(Phone.WaitUntil(() => player.IsDestroyed));
             Assert.False(App.isPlaying);
@@ -69,6 +77,13 @@ namespace CrossApp.Tests
             Phone.Run(() => View(Resource.Id.btn_glock).PerformClick());
             Assert.True(Phone.WaitUntil(() => View(Resource.Id.next_video).Visibility == Android.Views.ViewStates.Visible));
 
+            // Left for a while and come back to, the clock still follows playback.
+            Phone.Leave();
+            System.Threading.Thread.Sleep(1500);
+            Phone.Return();
+            Phone.Run(() => User.Video(player).SeekTo(60000));
+            Assert.True(Phone.WaitUntil(() => ((TextView)View(Resource.Id.tv_now)).Text == "00:01:00", 3000));
+
             Phone.Run(() =>
             {
                 player.OnTouchEvent(new Android.Views.MotionEvent(Android.Views.MotionEventActions.Down, 100, 600));
@@ -81,6 +96,10 @@ namespace CrossApp.Tests
             Assert.False(User.Video(player).IsPlaying);
             Assert.Equal("緩存中 0 KB/S 0 %", ((TextView)View(Resource.Id.tv_loading)).Text);
             Phone.Run(() => player.OnInfo(null, 702, 0));
+            Assert.True(User.Video(player).IsPlaying);
+
+            // Locked, buffering still ends in playback.
+            Phone.Run(() => { View(Resource.Id.btn_lock).PerformClick(); player.OnInfo(null, 701, 0); player.OnInfo(null, 702, 0); });
             Assert.True(User.Video(player).IsPlaying);
         }
 
