@@ -158,10 +158,10 @@ namespace CrossApp
             {
                 Command = new Command(async () =>
                 {
-                    var action2 = await App.root.DisplayActionSheet("排序", "取消", null, listPicker);
-                    if (action2 != null && action2 != "取消")
+                    var action = await App.root.DisplayActionSheet("排序", "取消", null, listPicker);
+                    if (action != null && action != "取消")
                     {
-                        string index = listPickerData[action2];
+                        string index = listPickerData[action];
                         if(index == "type")
                         {
                             picker.Focus();

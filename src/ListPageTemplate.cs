@@ -10,7 +10,7 @@ namespace CrossApp
     {
         private bool visible = false;
         private HStack mainStack;
-        private int RandomInt;
+        private int rowIndex;
         public ListPageTemplate()
         {
             mainStack = new HStack { BackgroundColor = Color.White, Spacing = 10, Padding = new Thickness(10, 0) };
@@ -32,7 +32,7 @@ namespace CrossApp
                 var row = (ListRow)BindingContext;
                 if (row != null)
                 {
-                    RandomInt = row.i;
+                    rowIndex = row.i;
                 }
             };
         }

@@ -37,7 +37,7 @@ namespace CrossApp.Droid
 
         public void Init()
         {
-            AdSize _smallBanner = AdSize.Banner;
+            AdSize adSize = AdSize.Banner;
 
             // Before loading, the width is the whole page, e.g. a page 500 wide asks for
             // FullBanner with a 500x60 request.
@@ -45,11 +45,11 @@ namespace CrossApp.Droid
             if (App.PageWidth >= 728.0)
             {       
                 h = 90;
-                _smallBanner = AdSize.Leaderboard;
+                adSize = AdSize.Leaderboard;
             }
             else if (App.PageWidth >= 468.0)
             {
-                _smallBanner = AdSize.FullBanner;
+                adSize = AdSize.FullBanner;
                 h = 60;
             }
             else
@@ -58,7 +58,7 @@ namespace CrossApp.Droid
             }
             // Size and unit id are set before any load, since a reload only sends a request.
             ad = new AdView(context);
-            ad.AdSize = _smallBanner;
+            ad.AdSize = adSize;
             ad.AdUnitId = id;  
             adlistener _adlistener = new adlistener();
             _adlistener.AdLoaded += () => 

@@ -37,7 +37,7 @@ namespace CrossApp.Droid
 
         public void Init()
         {
-            AdSize _smallBanner = AdSize.BannerHeight50;
+            AdSize adSize = AdSize.BannerHeight50;
 
             // Until an ad loads, the width is the full page width and the height follows the same
             // breakpoints as the slot.
@@ -47,7 +47,7 @@ namespace CrossApp.Droid
             if (App.PageWidth >= 728.0)
             {
                 h = 90;
-            _smallBanner = AdSize.BannerHeight90;
+            adSize = AdSize.BannerHeight90;
             }
             else if (App.PageWidth >= 468.0)
             {
@@ -58,7 +58,7 @@ namespace CrossApp.Droid
                 h = 50;
             }
      
-            ad = new AdView((Android.App.Activity)context, id, _smallBanner);
+            ad = new AdView((Android.App.Activity)context, id, adSize);
             ad.AdLoaded += (sender, e) => 
             {
                 // Once loaded, the fixed slot sizes 728x90, 468x60 and 320x50 replace the page

@@ -10,7 +10,7 @@ namespace CrossApp.Droid
         /// Fills the inflated NativeFB layout from the loaded ad, then tells the own handler or,
         /// when none is set, the bound element's.
         /// </summary>
-        void acv(object sender, EventArgs e)
+        void OnAdLoaded(object sender, EventArgs e)
         {
             var _imageIcon = (ImageView)nativeAdView.FindViewById(Resource.Id.fb_native_ad_icon);
             var _title = (TextView)nativeAdView.FindViewById(Resource.Id.fb_native_ad_title);

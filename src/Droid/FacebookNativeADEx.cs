@@ -45,8 +45,8 @@ namespace CrossApp.Droid
             // Each Init replaces nativeAdView; the renderer takes the new one on reload.
             nativeAdView = _inflater.Inflate(Resource.Layout.NativeFB, null, false);
             ad = new NativeAd(context, id);
-            // The loaded handler acv is defined in another part of this partial class.
-            ad.AdLoaded += acv;
+            // The loaded handler OnAdLoaded is defined in another part of this partial class.
+            ad.AdLoaded += OnAdLoaded;
             ad.Error += (s, e) => 
             {
                 if (ReceiveAdFailDelegate != null)

@@ -20,10 +20,10 @@ namespace CrossApp.Droid
                     Init();
 
                 // A new request is made on every reload, with auto refresh turned on.
-                VpadnAdRequest v = new VpadnAdRequest();
-                v.SetAutoRefresh(true);
+                VpadnAdRequest adRequest = new VpadnAdRequest();
+                adRequest.SetAutoRefresh(true);
 
-                ad.LoadAd(v);
+                ad.LoadAd(adRequest);
             };
             ReleaseDelegate += () =>
             {

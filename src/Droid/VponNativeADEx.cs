@@ -21,10 +21,10 @@ namespace CrossApp.Droid
                 if (ad == null)
                     Init();
                
-                VpadnAdRequest v = new VpadnAdRequest();
-                v.SetAutoRefresh(true);
+                VpadnAdRequest adRequest = new VpadnAdRequest();
+                adRequest.SetAutoRefresh(true);
 
-                ad.LoadAd(v);
+                ad.LoadAd(adRequest);
             };
             ReleaseDelegate += () =>
             {
