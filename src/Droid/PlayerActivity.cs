@@ -42,7 +42,7 @@ namespace CrossApp.Droid
         /// The starting layout mode, cycled by the size button.
         /// </summary>
         int layoutType = 2;
-		IO.Vov.Vitamio.Widget.VideoView mmVideoView;
+		IO.Vov.Vitamio.Widget.VideoView mVideoView;
 		static View mVolumeBrightnessLayout;
 		static ImageView mOperationBg;
 		static ImageView mOperationPercent;
@@ -90,7 +90,7 @@ namespace CrossApp.Droid
             Vitamio.IsInitialized(this);
 			SetContentView(Resource.Layout.player_layout);
 
-            mmVideoView = FindViewById<IO.Vov.Vitamio.Widget.VideoView>(Resource.Id.mVideoView);
+            mVideoView = FindViewById<IO.Vov.Vitamio.Widget.VideoView>(Resource.Id.mVideoView);
 			mVolumeBrightnessLayout = FindViewById(Resource.Id.operation_volume_brightness);
             mNextLayout = FindViewById(Resource.Id.next_video);
             mTopLayout = FindViewById(Resource.Id.top_layout);
@@ -161,7 +161,7 @@ namespace CrossApp.Droid
                 // Cycles the layout mode through 0..3 and wraps back to 0.
                 if (layoutType > 3) layoutType = 0;
 
-                mmVideoView.SetVideoLayout(layoutType, 0f);
+                mVideoView.SetVideoLayout(layoutType, 0f);
             };
 
             glockBtn.Click += delegate
@@ -175,14 +175,14 @@ namespace CrossApp.Droid
                 });
             };
 
-            mmVideoView.Holder.SetFormat(Format.Rgbx8888);
+            mVideoView.Holder.SetFormat(Format.Rgbx8888);
 
-            mmVideoView.SetOnCompletionListener(this);
-			mmVideoView.SetOnSeekCompleteListener(this);
-			mmVideoView.SetOnInfoListener(this);
-			mmVideoView.SetOnPreparedListener(this);
-			mmVideoView.SetOnBufferingUpdateListener(this);
-			mmVideoView.SetOnErrorListener(this);
+            mVideoView.SetOnCompletionListener(this);
+			mVideoView.SetOnSeekCompleteListener(this);
+			mVideoView.SetOnInfoListener(this);
+			mVideoView.SetOnPreparedListener(this);
+			mVideoView.SetOnBufferingUpdateListener(this);
+			mVideoView.SetOnErrorListener(this);
 
             mAudioManager = (AudioManager)GetSystemService(Android.Content.Context.AudioService);
             mMaxVolume = mAudioManager.GetStreamMaxVolume(Android.Media.Stream.Music);
@@ -195,12 +195,12 @@ namespace CrossApp.Droid
                 var str = App.account.playRecords[App.DetailCodeNow + App.playerSourceCnt + App.playerEP.ToString()];
                 if (str.IndexOf("*") >= 0)
                 {
-                    var ll = str.Split(new char[] { '*' });
+                    var parts = str.Split(new char[] { '*' });
                     // Restores the part before the URL is chosen below, so playback starts on the
                     // remembered part; oldPosition is applied later in OnPrepared once the media
                     // can seek.
-                    App.playerPartNow = Convert.ToInt32(ll[0]);
-                    oldPosition = Convert.ToInt32(ll[1]);
+                    App.playerPartNow = Convert.ToInt32(parts[0]);
+                    oldPosition = Convert.ToInt32(parts[1]);
                 }
             }
 
@@ -221,12 +221,11 @@ namespace CrossApp.Droid
 
             if (App.isLocked)
             {
-                var name = (TextView)FindViewById(Resource.Id.operation_full_text);
-                name.Text = "";
+                ((TextView)FindViewById(Resource.Id.operation_full_text)).Text = "";
             }
 
             mTitle.Text = App.playerTitle;
-            mmVideoView.RequestFocus();
+            mVideoView.RequestFocus();
 
             mGestureDetector = new GestureDetector(this, new MyGestureListener());
 
@@ -256,31 +255,27 @@ namespace CrossApp.Droid
             {
                 if (mNextLayout.Visibility == ViewStates.Visible)
                 {
-                    var current = mmVideoView.CurrentPosition;
-                    var total = mmVideoView.Duration;
+                    var current = mVideoView.CurrentPosition;
+                    var total = mVideoView.Duration;
                     if (total > 0)
                     {
                         // Progress runs on a 0..1000 scale rather than 0..100, so the bar moves in
                         // tenth-of-a-percent steps; for example 90,000 ms played of 3,600,000 ms
                         // gives 25.
-                        long pos = 1000L * current / total;
-                        bar.Progress = (int)pos;
+                        bar.Progress = (int)(1000L * current / total);
                     }
 
-                    var a = mmVideoView.BufferPercentage;
                     // BufferPercentage is 0..100, so it is multiplied by 10 to match the 0..1000
                     // progress scale; 40 percent buffered becomes 400.
-                    bar.SecondaryProgress = a * 10;
+                    bar.SecondaryProgress = mVideoView.BufferPercentage * 10;
 
                     mDuration = total;
 
             		var ts2 = TimeSpan.FromMilliseconds(current);
-            		string time2 = String.Format("{0:D2}:{1:D2}:{2:D2}", ts2.Hours, ts2.Minutes, ts2.Seconds);
-            		mNowText.Text = time2;
+            		mNowText.Text = String.Format("{0:D2}:{1:D2}:{2:D2}", ts2.Hours, ts2.Minutes, ts2.Seconds);
 
             		var ts = TimeSpan.FromMilliseconds(total);
-            		string time = String.Format("{0:D2}:{1:D2}:{2:D2}", ts.Hours, ts.Minutes, ts.Seconds);
-            		mMaxLenText.Text = time;
+            		mMaxLenText.Text = String.Format("{0:D2}:{1:D2}:{2:D2}", ts.Hours, ts.Minutes, ts.Seconds);
                 }
                 
                 // The controls hide themselves once they have been shown by a tap for more than 4
@@ -332,9 +327,9 @@ namespace CrossApp.Droid
 
 		void stopPlayer()
 		{
-            if (mmVideoView != null)
+            if (mVideoView != null)
             {
-                mmVideoView.Pause();
+                mVideoView.Pause();
                 playBtn.SetImageResource(Resource.Drawable.btn_play);
             }
 		}
@@ -343,7 +338,7 @@ namespace CrossApp.Droid
 		{
             try
             {
-                if (mmVideoView != null)
+                if (mVideoView != null)
                 {
                     if (playUrl != null)
                     {
@@ -363,8 +358,8 @@ namespace CrossApp.Droid
                                 var str = quality.Replace("headers=", "");
                                 if (str != null && str.Length > 1)
                                 {
-                                    var ll = str.Split(new char[] { '|' });
-                                    foreach (var line in ll)
+                                    var lines = str.Split(new char[] { '|' });
+                                    foreach (var line in lines)
                                     {
                                         if (line.Length > 1)
                                             headerText = headerText + line + "\r\n";
@@ -375,17 +370,17 @@ namespace CrossApp.Droid
                             }
 
                             if (headers.Count > 0)
-                                mmVideoView.SetVideoURI(Android.Net.Uri.Parse(playUrl), headers);
+                                mVideoView.SetVideoURI(Android.Net.Uri.Parse(playUrl), headers);
                             else
-                                mmVideoView.SetVideoURI(Android.Net.Uri.Parse(playUrl));
+                                mVideoView.SetVideoURI(Android.Net.Uri.Parse(playUrl));
                         }
                         else
                         {
-                            mmVideoView.SetVideoPath(playUrl);
+                            mVideoView.SetVideoPath(playUrl);
                         }
                     }
 
-                    mmVideoView.Start();
+                    mVideoView.Start();
                     // Refreshes the time labels and bar right away instead of waiting for the
                     // next one-second tick.
                     UpdateCallBack();
@@ -401,20 +396,20 @@ namespace CrossApp.Droid
 
 		bool isPlaying()
 		{
-		    if (mmVideoView != null)
-				return mmVideoView.IsPlaying;
+		    if (mVideoView != null)
+				return mVideoView.IsPlaying;
 			return false;
 		}
 
 		protected override void OnPause()
 		{
             isRunning = false;
-            if (mmVideoView != null)
+            if (mVideoView != null)
             {
                 // Saves the part and position in the same "part*ms" form that OnCreate and
                 // OnResume parse.
                 if (App.account.playRecords.ContainsKey(App.DetailCodeNow + App.playerSourceCnt + App.playerEP.ToString()))
-                    App.account.playRecords[App.DetailCodeNow + App.playerSourceCnt + App.playerEP.ToString()] = App.playerPartNow.ToString() + "*" + mmVideoView.CurrentPosition.ToString();
+                    App.account.playRecords[App.DetailCodeNow + App.playerSourceCnt + App.playerEP.ToString()] = App.playerPartNow.ToString() + "*" + mVideoView.CurrentPosition.ToString();
 
                 stopPlayer();
             }
@@ -430,8 +425,8 @@ namespace CrossApp.Droid
                 Xamarin.Forms.Device.StartTimer(TimeSpan.FromSeconds(1), () => isTimerOn = UpdateCallBack());
             }
             base.OnResume();
-            if (mmVideoView != null)
-                if (!mmVideoView.IsPlaying)
+            if (mVideoView != null)
+                if (!mVideoView.IsPlaying)
                 {
                     // Reloads the saved part and position, but startPlayer is called without a
                     // URL, so it only resumes the current source and the restored part is not
@@ -441,9 +436,9 @@ namespace CrossApp.Droid
                         var str = App.account.playRecords[App.DetailCodeNow + App.playerSourceCnt + App.playerEP.ToString()];
                         if (str.IndexOf("*") >= 0)
                         {
-                            var ll = str.Split(new char[] { '*' });
-                            App.playerPartNow = Convert.ToInt32(ll[0]);
-                            oldPosition = Convert.ToInt32(ll[1]);
+                            var parts = str.Split(new char[] { '*' });
+                            App.playerPartNow = Convert.ToInt32(parts[0]);
+                            oldPosition = Convert.ToInt32(parts[1]);
                             // The same fallback to the first part as in OnCreate.
                             if (App.playerVideo != null && App.playerPartNow >= App.playerVideo.files.Count)
                                 App.playerPartNow = 0;
@@ -456,9 +451,9 @@ namespace CrossApp.Droid
 		protected override void OnDestroy()
 		{
             App.isPlaying = false;
-			if (mmVideoView != null && isPlaying())
+			if (mVideoView != null && isPlaying())
 			{
-				mmVideoView.StopPlayback();
+				mVideoView.StopPlayback();
 			}
 
 			isRunning = false;
@@ -561,10 +556,8 @@ namespace CrossApp.Droid
 
 			public override bool OnScroll(MotionEvent e1, MotionEvent e2, float distanceX, float distanceY)
 			{
-				var e1_x = e1.GetX();
 				var e1_y = e1.GetY();
 				var e2_y = (int)e2.GetY();
-				var pageWidth = Convert.ToInt32(App.PageWidth);
 				var pageHeight = Convert.ToInt32(App.PageHeight);
 				// Height is truncated to an int before dividing, so a PageHeight of 0 yields an
 				// infinite or NaN fraction.
@@ -587,17 +580,16 @@ namespace CrossApp.Droid
 		{
             try
             {
-                int g = seekBar.Progress;
                 // Converts the 0..1000 bar position back to milliseconds using the duration last
                 // recorded by UpdateCallBack; a bar at 500 with mDuration 3,600,000 seeks to
                 // 1,800,000. mDuration stays 0 until the controls have been shown once, so a seek
                 // before then goes to 0.
-                var value = mDuration * g / 1000;
+                var value = mDuration * seekBar.Progress / 1000;
                 // Keeps the seek target within the current media's length so a stale mDuration
                 // from a longer part cannot seek past the end.
-                if (value > mmVideoView.Duration)
-                    value = mmVideoView.Duration - 1;
-                mmVideoView.SeekTo(value);
+                if (value > mVideoView.Duration)
+                    value = mVideoView.Duration - 1;
+                mVideoView.SeekTo(value);
             }
             catch (Exception exc)
             {
@@ -606,12 +598,11 @@ namespace CrossApp.Droid
             }
 		}
 
-	    public void OnSeekComplete(IO.Vov.Vitamio.MediaPlayer arg0)
+	    public void OnSeekComplete(IO.Vov.Vitamio.MediaPlayer mp)
 		{
-			var position = mmVideoView.CurrentPosition;
 		}
 
-	    public void OnCompletion(IO.Vov.Vitamio.MediaPlayer arg0)
+	    public void OnCompletion(IO.Vov.Vitamio.MediaPlayer mp)
 	    {
             try
             {
@@ -625,22 +616,21 @@ namespace CrossApp.Droid
 
             // A position past the duration at completion is treated as a source that cannot be
             // dragged; the player then stays on this part instead of advancing.
-            if (arg0.CurrentPosition > arg0.Duration)
+            if (mp.CurrentPosition > mp.Duration)
             {
                 Toast.MakeText(this, "本片源不支援拖動進度", ToastLength.Short).Show();
                 return;
             }
 
-	    	bool b = PlayNext();
-            if (!b)
+            if (!PlayNext())
             {
             	this.Finish();
             }
 	    }
 
-        public bool OnInfo(IO.Vov.Vitamio.MediaPlayer arg0, int arg1, int arg2)
+        public bool OnInfo(IO.Vov.Vitamio.MediaPlayer mp, int what, int extra)
 		{
-			switch (arg1)
+			switch (what)
 			{
 				// Buffering pauses playback and shows the loading text with the last known rate
 				// and buffer percent.
@@ -657,15 +647,14 @@ namespace CrossApp.Droid
 					mLoadingView.Visibility = ViewStates.Gone;
 					break;
 				case InfoDownloadRateChanged:
-					rate = arg2;
+					rate = extra;
 					// Keeps the highest download rate seen, and reports it once, at the first rate
 					// change at least 15 seconds after OnCreate.
 					if (!isReported)
 					{
 						maxRate = Math.Max(rate, maxRate);
 
-						var ts = Tool.GetTimeNow() - startTime;
-						if (ts >= 15)
+						if (Tool.GetTimeNow() - startTime >= 15)
 						{
 							isReported = true;
 							WebIO.shared.sendError("speedtest=" + maxRate + "&playUrl=" + playUrl);
@@ -682,7 +671,7 @@ namespace CrossApp.Droid
 			return true;
 		}
 
-		public void OnPrepared(IO.Vov.Vitamio.MediaPlayer arg0)
+		public void OnPrepared(IO.Vov.Vitamio.MediaPlayer mp)
 		{
             mTitle.Text = App.playerTitle + " - " + (App.playerPartNow + 1) + " / " + App.playerVideo.files.Count;
 
@@ -690,7 +679,7 @@ namespace CrossApp.Droid
             // of other parts start from the beginning.
             if (oldPosition != 0)
             {
-                mmVideoView.SeekTo(oldPosition);
+                mVideoView.SeekTo(oldPosition);
                 Toast.MakeText(this, "回復到上一次的位置", ToastLength.Short).Show();
                 oldPosition = 0;
             }
@@ -708,7 +697,7 @@ namespace CrossApp.Droid
                 }
 		}
         
-		public void OnBufferingUpdate(IO.Vov.Vitamio.MediaPlayer arg0, int _percent)
+		public void OnBufferingUpdate(IO.Vov.Vitamio.MediaPlayer mp, int _percent)
 		{
 			percent = _percent;
 			if (mLoadingView.Visibility == ViewStates.Visible)
