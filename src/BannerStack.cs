@@ -38,33 +38,30 @@ namespace CrossApp
                     var v = (BannerADView)App.config.adBannerGroup[adIndex].ad.BindingContext;
                     if (v != null)
                     {
-                        if (v != null)
+                        // The handlers capture the field adIndex, not its current value, so
+                        // they act on whatever entry adIndex points to when they fire.
+                        v.ReceiveAdSuccessDelegate += () =>
                         {
-                            // The handlers capture the field adIndex, not its current value, so
-                            // they act on whatever entry adIndex points to when they fire.
-                            v.ReceiveAdSuccessDelegate += () =>
-                            {
-                                this.IsVisible = true;
-                                App.config.adBannerGroup[adIndex].ad.WidthRequest = v.w;
-                                App.config.adBannerGroup[adIndex].ad.HeightRequest = v.h;
-                                Console.WriteLine("[INFO]Load Banner AdNetwork Success " + v.sdk);
-                            };
-                            v.ReceiveAdFailDelegate += () =>
-                            {
-                                this.IsVisible = false;
-                                Console.WriteLine("[INFO]Load Banner AdNetwork Failed " + v.sdk);
-                                App.config.adBannerGroup[adIndex].Release();
-                                // Resetting lastReload lets the immediate Reload for the next
-                                // network pass the 15 unit throttle.
-                                lastReload = -1;
-                                adIndex += 1;
-                                // After the last network fails, the index wraps to 0 without
-                                // reloading, so the cycle restarts only on the next external
-                                // Reload.
-                                if (adIndex >= App.config.adBannerGroup.Count) adIndex = 0;
-                                else Reload();
-                            };
-                        }
+                            this.IsVisible = true;
+                            App.config.adBannerGroup[adIndex].ad.WidthRequest = v.w;
+                            App.config.adBannerGroup[adIndex].ad.HeightRequest = v.h;
+                            Console.WriteLine("[INFO]Load Banner AdNetwork Success " + v.sdk);
+                        };
+                        v.ReceiveAdFailDelegate += () =>
+                        {
+                            this.IsVisible = false;
+                            Console.WriteLine("[INFO]Load Banner AdNetwork Failed " + v.sdk);
+                            App.config.adBannerGroup[adIndex].Release();
+                            // Resetting lastReload lets the immediate Reload for the next
+                            // network pass the 15 unit throttle.
+                            lastReload = -1;
+                            adIndex += 1;
+                            // After the last network fails, the index wraps to 0 without
+                            // reloading, so the cycle restarts only on the next external
+                            // Reload.
+                            if (adIndex >= App.config.adBannerGroup.Count) adIndex = 0;
+                            else Reload();
+                        };
                     }
                     App.config.adBannerGroup[adIndex].Reload();
                 }

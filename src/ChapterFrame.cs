@@ -30,9 +30,8 @@ namespace CrossApp
         {
             IsVisible = true;
             chapter = _chapter;
-            int chap = _chapter + 1;
             if (epName == null)
-                this.Text = chap.ToString();
+                this.Text = (_chapter + 1).ToString();
             else this.Text = epName;
             // Key is the code with the index appended directly, e.g. code "abc" and chapter 2 give
             // "abc2".
@@ -55,7 +54,7 @@ namespace CrossApp
             this.BorderWidth = 1;
             this.BackgroundColor = Color.FromRgb(235, 235, 235);
             // About a fifth of the page width less 4, giving five buttons per row.
-            this.WidthRequest = (App.PageWidth - 4) * 0.2 - 0;
+            this.WidthRequest = (App.PageWidth - 4) * 0.2;
             this.HeightRequest = 50;
             this.Font = Font.SystemFontOfSize(13);
             this.Command = new Command(() => { if (chapter >= 0) App.root.detailPage.SourcePick(chapter); });

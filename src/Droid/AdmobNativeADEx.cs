@@ -32,8 +32,7 @@ namespace CrossApp.Droid
             if (nativeAdView != null)
             {
                 ((TextView)nativeAdView.HeadlineView).Text = ad.Headline;
-                var _body = (TextView)nativeAdView.BodyView;
-                _body.Text = ad.Body;
+                ((TextView)nativeAdView.BodyView).Text = ad.Body;
                 ((TextView)nativeAdView.CallToActionView).Text = ad.CallToAction;
                 var _advertiser = (TextView)nativeAdView.AdvertiserView;
                 // The advertiser view may be missing from the layout, so it is null-checked.
@@ -106,12 +105,12 @@ namespace CrossApp.Droid
                 nativeAdView = (NativeContentAdView)_inflater.Inflate(Resource.Layout.NativeAdmob, null, false);
                 // Each asset view must be assigned before a content ad is set, because the
                 // listener writes to these views.
-                nativeAdView.HeadlineView = (Android.Views.View)nativeAdView.FindViewById(Resource.Id.contentad_headline);
-                nativeAdView.ImageView = (Android.Views.View)nativeAdView.FindViewById(Resource.Id.contentad_image);
-                nativeAdView.BodyView = (Android.Views.View)nativeAdView.FindViewById(Resource.Id.contentad_body);
-                nativeAdView.CallToActionView = (Android.Views.View)nativeAdView.FindViewById(Resource.Id.contentad_call_to_action);
-                nativeAdView.LogoView = (Android.Views.View)nativeAdView.FindViewById(Resource.Id.contentad_logo);
-                nativeAdView.AdvertiserView = (Android.Views.View)nativeAdView.FindViewById(Resource.Id.contentad_advertiser);
+                nativeAdView.HeadlineView = nativeAdView.FindViewById(Resource.Id.contentad_headline);
+                nativeAdView.ImageView = nativeAdView.FindViewById(Resource.Id.contentad_image);
+                nativeAdView.BodyView = nativeAdView.FindViewById(Resource.Id.contentad_body);
+                nativeAdView.CallToActionView = nativeAdView.FindViewById(Resource.Id.contentad_call_to_action);
+                nativeAdView.LogoView = nativeAdView.FindViewById(Resource.Id.contentad_logo);
+                nativeAdView.AdvertiserView = nativeAdView.FindViewById(Resource.Id.contentad_advertiser);
             }
 
             adlistener _adlistener = new adlistener();

@@ -31,7 +31,7 @@ namespace CrossApp.Droid
             intent.PutExtra(Intent.ExtraEmail, new String[] { receiver });
             intent.PutExtra(Intent.ExtraSubject, title);
             intent.PutExtra(Intent.ExtraText, message);
-            (MainActivity.MainContext as Context).StartActivity(Intent.CreateChooser(intent, "Send Email"));
+            MainActivity.MainContext.StartActivity(Intent.CreateChooser(intent, "Send Email"));
         }
 
         public void SendWhatsapp(string message)
@@ -66,11 +66,11 @@ namespace CrossApp.Droid
             try
             {
                 System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();
-                string hashsingkey = GetMd5Hash(md5, sign);
+                string _hash = GetMd5Hash(md5, sign);
                 using var realm = Realms.Realm.GetInstance();
                 if (realm != null)
                 {
-                    var obj = realm.Find<FileCache>(hashsingkey);
+                    var obj = realm.Find<FileCache>(_hash);
                     if (obj != null)
                     {
                         //check cache time
@@ -158,7 +158,7 @@ namespace CrossApp.Droid
             intent.SetType("text/plain");
             intent.PutExtra(Intent.ExtraSubject, "Share");
             intent.PutExtra(Intent.ExtraText, message);
-            (MainActivity.MainContext as Context).StartActivity(Intent.CreateChooser(intent, "Share With"));
+            MainActivity.MainContext.StartActivity(Intent.CreateChooser(intent, "Share With"));
         }
 
         public string GetLanguage()
@@ -234,14 +234,14 @@ namespace CrossApp.Droid
         {
 
             Intent intent = new Intent(MainActivity.MainContext, typeof(FBWebViewAuthActivity));
-            (MainActivity.MainContext as Context).StartActivity(intent);
+            MainActivity.MainContext.StartActivity(intent);
         }
 
         public void FacebookLogout()
         {
 
             Intent intent = new Intent(MainActivity.MainContext, typeof(FBWebLogoutViewAuthActivity));
-            (MainActivity.MainContext as Context).StartActivity(intent);
+            MainActivity.MainContext.StartActivity(intent);
         }
 
         public bool FileExist(string path)
@@ -257,7 +257,7 @@ namespace CrossApp.Droid
         public void StartPlayer()
         {
             Intent intent = new Intent(MainActivity.MainContext, typeof(PlayerActivity));
-            (MainActivity.MainContext as Context).StartActivity(intent);
+            MainActivity.MainContext.StartActivity(intent);
         }
 
         #endregion
@@ -271,7 +271,7 @@ namespace CrossApp.Droid
                 string _pid = "";
                 try
                 {
-                    _pid = Android.Provider.Settings.Secure.GetString((MainActivity.MainContext as Context).ContentResolver, Android.Provider.Settings.Secure.AndroidId);
+                    _pid = Android.Provider.Settings.Secure.GetString(MainActivity.MainContext.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
                 }
                 catch (Exception)
                 {
@@ -285,7 +285,7 @@ namespace CrossApp.Droid
             string mac = "";
             try
             {
-                WifiManager wifiManager = (WifiManager)(MainActivity.MainContext as Context).GetSystemService(Context.WifiService);
+                WifiManager wifiManager = (WifiManager)MainActivity.MainContext.GetSystemService(Context.WifiService);
                 if (wifiManager != null)
                 {
                     mac = wifiManager.ConnectionInfo.MacAddress;
@@ -311,14 +311,14 @@ namespace CrossApp.Droid
             var uri = Android.Net.Uri.Parse(url);
             Intent intent = new Intent(Intent.ActionView);
             intent.SetData(uri);
-            (MainActivity.MainContext as Context).StartActivity(intent);
+            MainActivity.MainContext.StartActivity(intent);
         }
 
         public int GetConnectionType()
         {
             try
             {
-                ConnectivityManager connMgr = (ConnectivityManager)(MainActivity.MainContext as Context).GetSystemService(Context.ConnectivityService);
+                ConnectivityManager connMgr = (ConnectivityManager)MainActivity.MainContext.GetSystemService(Context.ConnectivityService);
                 bool isMobile = connMgr.GetNetworkInfo(ConnectivityType.Mobile)?.IsConnected == true;
                 bool isWiFi = connMgr.GetNetworkInfo(ConnectivityType.Wifi)?.IsConnected == true;
 
@@ -371,7 +371,7 @@ namespace CrossApp.Droid
             interstitialView.errorCnt = 0;
             Console.WriteLine("[INFO]InterstitialAd Preload True:" + isShowNow);
             App.adSeed = new System.Random(System.Guid.NewGuid().GetHashCode()).Next(1, 999);
-            interstitialView.RandomIndex();
+            interstitialView.ResetIndex();
             interstitialView.Preload(isShowNow, App.adSeed);
         }
 
@@ -401,9 +401,9 @@ namespace CrossApp.Droid
         {
             if (App.config.adInitInterstitialGroup == null)
                 App.config.adInitInterstitialGroup = new List<AdInterstitialConfig>();
-            RandomIndex();
+            ResetIndex();
         }
-        public void RandomIndex()
+        public void ResetIndex()
         {
             adIndex = 0;
         }
@@ -448,7 +448,7 @@ namespace CrossApp.Droid
 
                 if (isAdOpen)
                 {
-                    RandomIndex();
+                    ResetIndex();
                 }
                 else
                 {
@@ -457,10 +457,9 @@ namespace CrossApp.Droid
                         return;
                     else
                     {
-                        int r = retry;
-                        if (r + 1 <= 20)
+                        if (retry + 1 <= 20)
                         {
-                            Show(-1, r + 1);
+                            Show(-1, retry + 1);
                         }
                         else
                         {
@@ -517,7 +516,7 @@ namespace CrossApp.Droid
                 {
                     if (vponInterstitialAd == null)
                     {
-                        vponInterstitialAd = new Com.Vpadn.Ads.VpadnInterstitialAd(MainActivity.MainContext as Android.App.Activity, App.config.adInitInterstitialGroup[adIndex].id, "TW");
+                        vponInterstitialAd = new Com.Vpadn.Ads.VpadnInterstitialAd(MainActivity.MainContext, App.config.adInitInterstitialGroup[adIndex].id, "TW");
                         var listener = new vponListener();
                         listener.AdLoaded += () =>
                         {
@@ -550,9 +549,9 @@ namespace CrossApp.Droid
                 {
                     if (admobInterstitialAd == null)
                     {
-                        admobInterstitialAd = new InterstitialAd(MainActivity.MainContext as Android.App.Activity);
+                        admobInterstitialAd = new InterstitialAd(MainActivity.MainContext);
                         admobInterstitialAd.AdUnitId = App.config.adInitInterstitialGroup[adIndex].id;
-                        var listener = new admonListener();
+                        var listener = new admobListener();
                         listener.AdLoaded = () =>
                         {
                             WebIO.shared.sendError("AdInterstrialLoadOK_" + App.config.adInitInterstitialGroup[adIndex].sdk);
@@ -584,7 +583,7 @@ namespace CrossApp.Droid
                 {
                     if (facebookInterstitialAd == null)
                     {
-                        facebookInterstitialAd = new Xamarin.Facebook.Ads.InterstitialAd(MainActivity.MainContext as Android.App.Activity, App.config.adInitInterstitialGroup[adIndex].id);
+                        facebookInterstitialAd = new Xamarin.Facebook.Ads.InterstitialAd(MainActivity.MainContext, App.config.adInitInterstitialGroup[adIndex].id);
                         var listener = new facebookListener();
                         listener.AdLoaded = () =>
                         {
@@ -615,7 +614,7 @@ namespace CrossApp.Droid
             }
         }
 
-        class admonListener : AdListener
+        class admobListener : AdListener
         {
             public delegate void AdLoadedEvent();
             public AdLoadedEvent AdLoaded { get; set; }
@@ -800,8 +799,8 @@ namespace CrossApp.Droid
     [Android.App.Application]
     public class MainApplication : Android.App.Application, Android.App.Application.IActivityLifecycleCallbacks
     {
-        public MainApplication(IntPtr handle, Android.Runtime.JniHandleOwnership transer)
-          : base(handle, transer)
+        public MainApplication(IntPtr handle, Android.Runtime.JniHandleOwnership transfer)
+          : base(handle, transfer)
         {
 
         }

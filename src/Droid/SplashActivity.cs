@@ -53,8 +53,7 @@ namespace CrossApp.Droid
         /// </summary>
         int ConvertPixelsToDp(float pixelValue)
         {
-            var dp = (int)((pixelValue) / Resources.DisplayMetrics.Density);
-            return dp;
+            return (int)(pixelValue / Resources.DisplayMetrics.Density);
         }
 
         protected override void OnResume()
